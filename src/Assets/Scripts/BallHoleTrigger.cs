@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class BallHoleTrigger : MonoBehaviour {
+	
+	public GameObject holePrefab;
+	
+	void OnTriggerEnter(Collider other){
+		if(other.gameObject == Ball.instance.gameObject){
+			GameObject go = (GameObject)Instantiate(holePrefab, Ball.instance.transform.position, Quaternion.identity);
+			go.transform.parent = RootGameObject.instance.transform;
+		}
+	}
+	
+	public void DoGamePauseBroadcast(){
+	}
+}

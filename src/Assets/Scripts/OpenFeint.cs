@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class OpenFeintButton : MonoBehaviour {
+
+	void Awake () {
+	}
+	
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class SoundFXPrefab : MonoBehaviour
+{
+	public bool isMusic;
+
+	// Use this for initialization
+	void Start ()
+	{
+		DontDestroyOnLoad(this);
+		if(isMusic){
+			if(SoundManager.GetMusic()){
+				audio.Play();
+			}
+		}else{
+			SoundManager.PlaySoundFX(gameObject);
+		}
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		if(!audio || !audio.isPlaying){
+			Destroy(gameObject);
+		}
+	}
+}

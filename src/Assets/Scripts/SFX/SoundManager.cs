@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class SoundManager : MonoBehaviour
+{
+	public static SoundManager instance;
+	private static string PREF_SOUND_EFFECTS = "psndfx";
+	private static string PREF_MUSIC = "pmusic";
+	
+	private void Awake(){
+		if(!instance){
+			instance = this;
+		}
+	}
+	
+	public static void PlaySoundFX(GameObject obj){
+		if(obj.audio && SoundFX()){
+			obj.audio.Play();
+		}
+	}
+	
+	public static void StopSoundFX(GameObject obj){
+		if(obj.audio && SoundFX()){
+			obj.audio.Stop();
+		}
+	}
+	
+	public static bool SoundFX(){
+		bool val = true;
+		if(PlayerPrefs.HasKey(PREF_SOUND_EFFECTS)){
+			val = PlayerPrefs.GetInt(PREF_SOUND_EFFECTS) == 1 ? true : false;
+		}
+		return val;
+	}
+	
+	public static void SetSoundFX(bool on){
+		PlayerPrefs.SetInt(PREF_SOUND_EFFECTS, on ? 1 : 0);
+	}
+	
+	public static bool GetMusic(){
+		bool val = true;
+		if(PlayerPrefs.HasKey(PREF_MUSIC)){
+			val = PlayerPrefs.GetInt(PREF_MUSIC) == 1 ? true : false;
+		}
+		return val;
+	}
+	
+	public static void SetMusic(bool on){
+		PlayerPrefs.SetInt(PREF_MUSIC, on ? 1 : 0);
+	}
+}
