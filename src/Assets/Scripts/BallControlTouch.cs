@@ -24,6 +24,7 @@ public class BallControlTouch : BallControlBase {
 					PushNewPosition(touch.position);
 					if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled){
 						Ball.instance.PickUpBall(false);
+						LaneController.instance.PickUpBall(false);
 						touchDown = false;
 					}
 					if(touch.phase == TouchPhase.Moved){

@@ -246,7 +246,7 @@ public class MenuGUI: MonoBehaviour {
 		
 		scoreToolbarMainStrings[TAB_LOCAL] = StringTable.Get(Strings.LOCAL);
 		scoreToolbarMainStrings[TAB_STATS] = StringTable.Get(Strings.STATS);
-		scoreToolbarMainStrings[TAB_THEMES] = StringTable.Get(Strings.TAB_STATS);
+		scoreToolbarMainStrings[TAB_THEMES] = StringTable.Get(Strings.THEMES);
 		
 		gameModeToolbarStrings[GAME_MODE_CLASSIC] = StringTable.Get(Strings.GAME_MODE_CLASSIC);
 		gameModeToolbarStrings[GAME_MODE_ARCADE] = StringTable.Get(Strings.GAME_MODE_ARCADE);
@@ -373,6 +373,9 @@ public class MenuGUI: MonoBehaviour {
 	
 	public void HandleMoreGames(string message)
 	{
+		string[] ad = message.Split(' ');
+		gameAd = (TelriNexGameAd)Instantiate(gameAdPrefab);
+		gameAd.SetGameAd(ad[0], ad[1]);
 	}
 	
 	void FacebookLogin()
@@ -506,6 +509,8 @@ public class MenuGUI: MonoBehaviour {
 				}
 				
 				DrawHighscore(true);
+				if(gameAd)
+					gameAd.DrawAd();
 				break;
 			case MenuState.MENU_INGAME:
 				if(GUI.Button(optionsRect,pauseTexture,buttonStyle))

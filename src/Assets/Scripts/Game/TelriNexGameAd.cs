@@ -85,6 +85,7 @@ public class TelriNexGameAd : MonoBehaviour {
 				
 				string hashedUrl = GRHash.GetHash(PREF_PREFIX + imageurl);
 				PlayerPrefs.SetInt(hashedUrl, 1);
+				Application.OpenURL(href);
             }
             
             if (GUI.Button(closeRect, string.Empty, string.Empty))

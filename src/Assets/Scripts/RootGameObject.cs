@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class RootGameObject : MonoBehaviour {
+	public static RootGameObject instance;
+	
+	void Awake(){
+		if(!instance){
+			instance = this;
+		}
+	}
+}
