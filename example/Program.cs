@@ -52,7 +52,6 @@ public static class Program
 	}
 
 	public static void Build(bool touch) {
-		Player.Reset();
 		Screen.SetResolution(480, 800, true);
 		BuildImages();
 		for(int i = 0; i < themes.Length; i++) {

@@ -16,6 +16,7 @@ static class Game
 	public static void Start(bool fresh = true, bool touch = false, bool frameRateLock = false) {
 		PlayerPrefs.path = prefs;
 		if(fresh) File.Delete(prefs);
+		Player.Reset();
 		Program.Build(touch);
 		// a new process: no leaderboard from an earlier start is registered
 		typeof(GRLeaderboard).GetField("leaderboards", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);

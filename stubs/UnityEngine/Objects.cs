@@ -36,7 +36,7 @@ namespace UnityEngine
 						foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 							if(f.GetValue(c) is Object o && map.TryGetValue(o, out Object mine)) f.SetValue(c, mine);
 			if(position.HasValue) { copy.transform.position = position.Value; copy.transform.rotation = rotation; }
-			copy.WakeTree();
+			Player.Wake(copy.Tree());
 			return part ? map[part] : copy;
 		}
 
@@ -66,12 +66,12 @@ namespace UnityEngine
 
 		public bool active {
 			get { return activeSelf; }
-			set { activeSelf = value; if(value) Player.Wake(this); }
+			set { activeSelf = value; if(value) Player.Wake(new[] { this }); }
 		}
 
 		public void SetActiveRecursively(bool state) {
-			active = state;
-			foreach(Transform child in transform.children.ToArray()) child.gameObject.SetActiveRecursively(state);
+			foreach(GameObject go in Tree()) go.activeSelf = state;
+			if(state) Player.Wake(Tree());
 		}
 
 		public Component AddComponent(Type type) {
@@ -81,7 +81,7 @@ namespace UnityEngine
 				if(f.FieldType == typeof(GUIStyle) && f.GetValue(c) == null) f.SetValue(c, new GUIStyle());
 			c.gameObject = this;
 			components.Add(c);
-			Player.Wake(this);
+			Player.Wake(new[] { this });
 			return c;
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -133,8 +133,6 @@ namespace UnityEngine
 			foreach(Transform child in transform.children) child.gameObject.CloneTree(map, copy.transform);
 			return copy;
 		}
-
-		internal void WakeTree() { foreach(GameObject go in Tree()) Player.Wake(go); }
 
 		internal override void DestroyNow() {
 			foreach(GameObject go in Tree()) {

@@ -74,7 +74,13 @@ public class ScoreManagerClassic : MonoBehaviour {
 	public void AddThrow(int pins){
 		int first = throws[frame, 0];
 		int previous = throwNumber > 0 ? throws[frame, throwNumber - 1] : 0;
-		bool freshRack = throwNumber == 0 || (frame == 9 && (previous == 10 && (throwNumber == 1 || first == 10) || throwNumber == 2 && first < 10 && first + previous == 10));
+		// All ten stand for the first throw of a frame, and in the tenth again after a strike or a spare.
+		bool freshRack = throwNumber == 0;
+		if(frame == 9 && throwNumber == 1){
+			freshRack = first == 10;
+		} else if(frame == 9 && throwNumber == 2){
+			freshRack = (first == 10 && previous == 10) || (first < 10 && first + previous == 10);
+		}
 		bool strike = freshRack && pins == 10;
 		bool spare = !freshRack && pins > 0 && previous + pins == 10;
 		bool newRack = strike || spare || (frame < 9 && throwNumber == 1);
