@@ -75,7 +75,6 @@ public static class Program
 		themeManager.themeColor = new[] { ThemeManager.ThemeColor.BLACK, ThemeManager.ThemeColor.WHITE, ThemeManager.ThemeColor.BLACK };
 		themeManager.previewImages = Array.ConvertAll(themes, t => Tex("preview " + t, 87, 150));
 		themeManager.themeFontColor = new[] { Color.black, Color.white, new Color(0.4f, 0.2f, 0) };
-		themeManager.themeMoreGameTexture = new Texture2D[0];
 		themeManager.themeCoinUnlock = new[] { 0, 100, 300 };
 
 		Make("GameModeManager", root).AddComponent<GameModeManager>();
@@ -114,13 +113,11 @@ public static class Program
 		menuGUI.backgroundRenderer = Show(Make("Background", root, 60, 5, 0));
 		menuGUI.facebookConnectButton = Style(Tex("facebook connect", 200, 50));
 		menuGUI.facebookLogoutButton = Style(Tex("facebook logout", 100, 40));
-		menuGUI.facebookDefaultImage = Tex("facebook default", 50, 50);
 		menuGUI.openFeintStyle = Style(Tex("openfeint", 64, 64));
 		menuGUI.gameModeStyle = Style(Tex("game mode tab", 220, 40));
 		menuGUI.localMedals = new[] { Tex("medal gold", 32, 32), Tex("medal silver", 32, 32), Tex("medal bronze", 32, 32) };
 		menuGUI.themeLockImg = Tex("lock", 87, 40);
 		menuGUI.themeLockWhiteImg = Tex("lock white", 87, 40);
-		menuGUI.emptyTheme = Tex("empty theme", 87, 150);
 		TelriNexGameAd ad = Prefab("TelriNexGameAd").AddComponent<TelriNexGameAd>();
 		menuGUI.gameAdPrefab = ad;
 
@@ -202,9 +199,6 @@ public static class Program
 		ThemeSetup setup = Make("ThemeSetup", alley).AddComponent<ThemeSetup>();
 		setup.messageMaterial = new Material();
 		setup.messageTexture = Tex("messages", 256, 256);
-		setup.scoreTile = Tex("score tile", 80, 96);
-		setup.scoreTileEnd = Tex("score tile end", 100, 96);
-		setup.fontTexture = Font("score font", 192, 160);
 		setup.iphoneScoreTile = Tex("score tile", 60, 70);
 		setup.iphoneScoreTileEnd = Tex("score tile end", 80, 70);
 		setup.iphoneFontTexture = Font("score font", 128, 128);
