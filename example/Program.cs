@@ -44,6 +44,21 @@ public static class Program
 		return r;
 	}
 
+	// A shown sphere that physics moves.
+	static void Body(GameObject go, float radius, float mass, float drag) {
+		go.AddComponent<SphereCollider>().radius = radius;
+		Rigidbody body = go.AddComponent<Rigidbody>();
+		body.mass = mass;
+		body.drag = drag;
+		Show(go);
+	}
+
+	static void Trigger(GameObject go, Vector3 size) {
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.size = size;
+		box.isTrigger = true;
+	}
+
 	static GameObject Sound(string clip, float length) {
 		GameObject go = Prefab(clip + " sound");
 		go.AddComponent<AudioSource>().clip = new AudioClip { name = clip, length = length };
@@ -161,11 +176,7 @@ public static class Program
 
 		GameObject ball = Make("Ball", alley, 0, 0.109f, 0);
 		ball.layer = 8;
-		ball.AddComponent<SphereCollider>().radius = 0.109f;
-		Rigidbody body = ball.AddComponent<Rigidbody>();
-		body.mass = 7;
-		body.drag = 0.05f;
-		Show(ball);
+		Body(ball, 0.109f, 7, 0.05f);
 		ball.AddComponent<Ball>();
 		if(touch) ball.AddComponent<BallControlTouch>();
 		else ball.AddComponent<BallControlMouse>();
@@ -176,24 +187,18 @@ public static class Program
 		for(int row = 0, n = 1; row < 4; row++)
 			for(int k = 0; k <= row; k++, n++) {
 				GameObject pin = Make("Pin " + n, lane, 18.29f + row * 0.2639f, 0.109f, (k - row / 2f) * 0.3048f);
-				pin.AddComponent<SphereCollider>().radius = 0.06f;
-				Rigidbody pinBody = pin.AddComponent<Rigidbody>();
-				pinBody.mass = 1.5f;
-				pinBody.drag = 6;
-				Show(pin);
+				Body(pin, 0.06f, 1.5f, 6);
 				pin.AddComponent<Pin>();
 			}
 
 		GameObject pit = Make("BallHoleTrigger", alley, 19.9f, 0.1f, 0);
-		pit.AddComponent<BoxCollider>().size = new Vector3(1, 1, 3);
-		pit.GetComponent<BoxCollider>().isTrigger = true;
+		Trigger(pit, new Vector3(1, 1, 3));
 		GameObject hole = Prefab("BallHole");
 		hole.AddComponent<BallHole>();
 		pit.AddComponent<BallHoleTrigger>().holePrefab = hole;
 
 		GameObject stop = Make("CameraStopTrigger", alley, 15, 1.5f, 0);
-		stop.AddComponent<BoxCollider>().size = new Vector3(0.5f, 1, 3);
-		stop.GetComponent<BoxCollider>().isTrigger = true;
+		Trigger(stop, new Vector3(0.5f, 1, 3));
 		stop.AddComponent<CameraStopTrigger>().watchPosition = Make("WatchPosition", stop, 15, 1.5f, 0).transform;
 
 		ThemeSetup setup = Make("ThemeSetup", alley).AddComponent<ThemeSetup>();
