@@ -18,7 +18,8 @@ public class MessageManager : MonoBehaviour {
 	}
 	
 	void Update(){
-		if(Time.time >= hideTime){
+		if(hideTime > 0 && Time.time >= hideTime){
+			hideTime = 0;
 			ResetMessagePositions();
 		}
 	}
