@@ -9,5 +9,6 @@ public class LocalArcadeLeaderboard : LocalLeaderboard {
 		if(!instance){
 			instance = this;
 		}
+		Load();
 	}
 }

@@ -6,39 +6,46 @@ public class LocalLeaderboard : MonoBehaviour {
 	public static LocalLeaderboard instance;
 	
 	protected string keyPrefix = "localtop";
+	GRScoreInt[] entries;
 	
 	void Awake(){
 		if(!instance){
 			instance = this;
 		}
+		Load();
+	}
+	
+	protected void Load(){
+		entries = new GRScoreInt[TOP_COUNT];
+		for(int i = 0; i < TOP_COUNT; i++){
+			entries[i] = GRScoreInt.Get(keyPrefix + i);
+		}
 	}
 	
 	public int GetScoreAt(int index){
-		GRScoreInt entry = GRScoreInt.Get(keyPrefix + index);
-		return entry == null ? 0 : entry.score;
+		return entries[index] == null ? 0 : entries[index].score;
 	}
 	
 	public int GetStrikesAt(int index){
-		GRScoreInt entry = GRScoreInt.Get(keyPrefix + index);
-		return entry == null ? 0 : entry.counter;
+		return entries[index] == null ? 0 : entries[index].counter;
 	}
 	
 	public void AddGame(int score, int strikes){
 		for(int i = 0; i < TOP_COUNT; i++){
 			if(score > GetScoreAt(i)){
 				for(int j = TOP_COUNT - 1; j > i; j--){
-					Save(j, GetScoreAt(j - 1), GetStrikesAt(j - 1));
+					entries[j] = entries[j - 1];
 				}
-				Save(i, score, strikes);
+				entries[i] = new GRScoreInt();
+				entries[i].score = score;
+				entries[i].counter = strikes;
+				for(int j = i; j < TOP_COUNT; j++){
+					if(entries[j] != null){
+						entries[j].Save(keyPrefix + j);
+					}
+				}
 				return;
 			}
 		}
-	}
-	
-	void Save(int index, int score, int strikes){
-		GRScoreInt entry = new GRScoreInt();
-		entry.score = score;
-		entry.counter = strikes;
-		entry.Save(keyPrefix + index);
 	}
 }
