@@ -187,7 +187,7 @@ public static class Program
 		for(int row = 0, n = 1; row < 4; row++)
 			for(int k = 0; k <= row; k++, n++) {
 				GameObject pin = Make("Pin " + n, lane, 18.29f + row * 0.2639f, 0.109f, (k - row / 2f) * 0.3048f);
-				Body(pin, 0.06f, 1.5f, 6);
+				Body(pin, 0.08f, 1.5f, 6); // 8 cm: a tipping pin reaches a little past its 6 cm belly
 				pin.AddComponent<Pin>();
 			}
 
