@@ -9,6 +9,7 @@ public static class Program
 
 	public static void Main(string[] args) {
 		Build(Array.IndexOf(args, "touch") >= 0);
+		Player.shown = PrintScoreboard;
 		Player.Run(Console.In);
 	}
 
@@ -30,6 +31,25 @@ public static class Program
 		for(int i = 0; i < pixels.Length; i++) pixels[i] = new Color(i % width / 255f, i / width / 255f, 1);
 		t.SetPixels(0, 0, width, height, pixels);
 		return t;
+	}
+
+	// What `show` prints of the scoreboard: its rows of throws and totals, read back glyph by glyph from the font
+	// placeholder's pixels (the score letters: digits at the atlas' row 72, / and X at row 56), a | between frames.
+	static void PrintScoreboard() {
+		Texture2D board = InGameGUI.instance ? InGameGUI.instance.scoreBoardTexture : null;
+		for(int y = board ? board.height - 1 : -1; y >= 0; y--) {
+			Color[] row = board.GetPixels(0, y, board.width, 1);
+			string line = "";
+			int last = -1;
+			for(int x = 0; x < board.width; x++) {
+				int ax = (int)Math.Round(row[x].r * 255), ay = (int)Math.Round(row[x].g * 255);
+				if(x > 0 && x % 60 == 0 && x <= 540) line += " |";
+				if(ax % 11 != 0 || !(ay == 72 && ax < 110 || ay == 56 && ax < 22)) continue;
+				line += (last >= 0 && x - last <= 11 ? "" : " ") + (ay == 72 ? (ax / 11).ToString() : ax == 0 ? "/" : "X");
+				last = x;
+			}
+			if(last >= 0) Console.WriteLine("scoreboard" + line);
+		}
 	}
 
 	static GUIStyle Style(Texture2D background) {
