@@ -33,19 +33,25 @@ public static class Program
 		return t;
 	}
 
-	// What `show` prints of the scoreboard: its rows of throws and totals, read back glyph by glyph from the font
-	// placeholder's pixels (the score letters: digits at the atlas' row 72, / and X at row 56), a | between frames.
+	// The score letter whose left column a pixel cut from the font placeholder is, or "": digits at the atlas' row 72, / and X at row 56.
+	public static string ScoreLetter(Color c) {
+		int ax = (int)Math.Round(c.r * 255), ay = (int)Math.Round(c.g * 255);
+		return ax % 11 != 0 ? "" : ay == 72 && ax < 110 ? (ax / 11).ToString() : ay == 56 && ax < 22 ? (ax == 0 ? "/" : "X") : "";
+	}
+
+	// What `show` prints of the scoreboard: its rows of throws and totals, read back letter by letter, a | between frames.
 	static void PrintScoreboard() {
 		Texture2D board = InGameGUI.instance ? InGameGUI.instance.scoreBoardTexture : null;
-		for(int y = board ? board.height - 1 : -1; y >= 0; y--) {
+		if(!board) return;
+		for(int y = board.height - 1; y >= 0; y--) {
 			Color[] row = board.GetPixels(0, y, board.width, 1);
 			string line = "";
 			int last = -1;
 			for(int x = 0; x < board.width; x++) {
-				int ax = (int)Math.Round(row[x].r * 255), ay = (int)Math.Round(row[x].g * 255);
 				if(x > 0 && x % 60 == 0 && x <= 540) line += " |";
-				if(ax % 11 != 0 || !(ay == 72 && ax < 110 || ay == 56 && ax < 22)) continue;
-				line += (last >= 0 && x - last <= 11 ? "" : " ") + (ay == 72 ? (ax / 11).ToString() : ax == 0 ? "/" : "X");
+				string letter = ScoreLetter(row[x]);
+				if(letter == "") continue;
+				line += (last >= 0 && x - last <= 11 ? "" : " ") + letter;
 				last = x;
 			}
 			if(last >= 0) Console.WriteLine("scoreboard" + line);
