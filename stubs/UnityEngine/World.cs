@@ -93,7 +93,7 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity;
+		public Vector3 velocity, angularVelocity;
 		public float mass = 1, drag;
 	}
 

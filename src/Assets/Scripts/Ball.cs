@@ -74,6 +74,7 @@ public class Ball : MonoBehaviour {
 		rolled = false;
 		transform.position = startPos;
 		rigidbody.velocity = Vector3.zero;
+		rigidbody.angularVelocity = Vector3.zero;
 		GetComponent<Renderer>().enabled = true;
 	}
 }

@@ -5,7 +5,7 @@ public class BallControlTouch : BallControlBase {
 	Ray ray;
 	Touch touch;
 	
-	void FixedUpdate(){
+	void Update(){
 		if(Input.touchCount > 0){
 			touch = Input.GetTouch(0);
 			if(touch.phase == TouchPhase.Began){
