@@ -24,7 +24,7 @@ public class MenuGUI: MonoBehaviour {
 	private string grArcadeLeaderboardKey = "YOUR_ARCADE_LEADERBOARD_KEY";
 
 	GUIStyle buttonStyle;
-	GUIStyle subButtonSytle;
+	GUIStyle subButtonStyle;
 	public GUIStyle orangeBoxStyle;
 	public GUIStyle whiteBoxStyle;
 	public GUIStyle localWhiteBoxStyle;
@@ -179,10 +179,6 @@ public class MenuGUI: MonoBehaviour {
 	
 	private Texture2D tempImage;
 	
-	public MenuGUI() {
-		
-	}
-	
 	void Awake()
 	{
 		if(!instance)
@@ -202,7 +198,7 @@ public class MenuGUI: MonoBehaviour {
 		
 		buttonStyle = AssetImport.TheImages.buttonStyle;
 		quitButtonStyle = AssetImport.TheImages.quitButtonStyle;
-		subButtonSytle = AssetImport.TheImages.subButtonStyle;
+		subButtonStyle = AssetImport.TheImages.subButtonStyle;
 		
 		BUTTON_WIDTH = AssetImport.TheImages.mainButtonWidth;
 		BUTTON_HEIGHT = AssetImport.TheImages.mainButtonHeight;
@@ -523,13 +519,13 @@ public class MenuGUI: MonoBehaviour {
 				
 				GUI.Label(titleRect,StringTable.Get(Strings.TITLE_PAUSE),titleStyle);
 				
-				if(GUI.Button(buttonSub1Rect,StringTable.Get(Strings.RESUME),subButtonSytle))
+				if(GUI.Button(buttonSub1Rect,StringTable.Get(Strings.RESUME),subButtonStyle))
 				{
 					Instantiate(soundClickPrefab,Camera.main.transform.position,Camera.main.transform.rotation);
 					ResumeGame();
 				}
 				
-				if(GUI.Button(buttonSub2Rect,StringTable.Get(Strings.MAIN_MENU),subButtonSytle))
+				if(GUI.Button(buttonSub2Rect,StringTable.Get(Strings.MAIN_MENU),subButtonStyle))
 				{
 					Instantiate(soundClickPrefab,Camera.main.transform.position,Camera.main.transform.rotation);
 					MainMenu();
@@ -559,12 +555,12 @@ public class MenuGUI: MonoBehaviour {
 				GUI.Label(yourTextRect,StringTable.Get(Strings.YOUR_SCORE),infoStyle);
 				GUI.Label(scoreTextRect,yourScore,scoreStyle);
 				
-				if(GUI.Button(buttonSub1Rect,StringTable.Get(Strings.PLAY_AGAIN),subButtonSytle))
+				if(GUI.Button(buttonSub1Rect,StringTable.Get(Strings.PLAY_AGAIN),subButtonStyle))
 				{
 					Instantiate(soundClickPrefab,Camera.main.transform.position,Camera.main.transform.rotation);
 					LoadGame();
 				}
-				if(GUI.Button(buttonSub2Rect,StringTable.Get(Strings.MAIN_MENU),subButtonSytle))
+				if(GUI.Button(buttonSub2Rect,StringTable.Get(Strings.MAIN_MENU),subButtonStyle))
 				{
 					Instantiate(soundClickPrefab,Camera.main.transform.position,Camera.main.transform.rotation);
 					MainMenu();
@@ -585,9 +581,6 @@ public class MenuGUI: MonoBehaviour {
 					SoundManager.SetSoundFX(_sndtoggle);
 					Instantiate(soundClickPrefab,Camera.main.transform.position,Camera.main.transform.rotation);
 				}
-				
-				sndFxLabelRect.y += 50;
-				sndFxLabelRect.y -= 50;
 				
 				GUI.Label(legalTextRect,StringTable.Get(Strings.LEGAL_LINE),legalTextStyle);
 				
@@ -1105,10 +1098,10 @@ public class MenuGUI: MonoBehaviour {
 		quitButtonStyle.normal.textColor = ThemeManager.instance.themeFontColor[themeIndex];
 		settingTextStyle.normal.textColor = ThemeManager.instance.themeFontColor[themeIndex];
 		titleStyle.normal.textColor = ThemeManager.instance.themeFontColor[themeIndex];
-		subButtonSytle.normal.textColor = ThemeManager.instance.themeFontColor[themeIndex];
+		subButtonStyle.normal.textColor = ThemeManager.instance.themeFontColor[themeIndex];
 		legalTextStyle.normal.textColor = ThemeManager.instance.themeFontColor[themeIndex];
 		
-		if(ThemeManager.instance.themeColor[themeIndex] == 0)
+		if(ThemeManager.instance.themeColor[themeIndex] == ThemeManager.ThemeColor.BLACK)
 		{
 			toggleStyle.onNormal.background = AssetImport.TheImages.toggleCheckedBlack;
 			toggleStyle.normal.background = AssetImport.TheImages.toggleEmptyBlack;
