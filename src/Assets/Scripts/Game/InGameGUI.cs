@@ -317,7 +317,7 @@ public class InGameGUI : MonoBehaviour {
         }
         else
         {
-            scoreBoardRect.x = -scoreTile.width * frameNum + 3 * scoreTile.width; ;
+            scoreBoardRect.x = -scoreTile.width * frameNum + 3 * scoreTile.width;
             if (scoreBoardRect.x > 0)
             {
                 scoreBoardRect.x = 0;
@@ -374,7 +374,7 @@ public class InGameGUI : MonoBehaviour {
 
         for (int i = 0; i < SCORE_LETTERS_COUNT; i++)
         {
-            scoreFontPixels[i] = fontTexture.GetPixels(scoreLetters[i, 0], fontTexture.height - scoreLetters[i, 1] - scoreLetters[i, 3], scoreLetters[i, 2], scoreLetters[i, 3]); ;
+            scoreFontPixels[i] = fontTexture.GetPixels(scoreLetters[i, 0], fontTexture.height - scoreLetters[i, 1] - scoreLetters[i, 3], scoreLetters[i, 2], scoreLetters[i, 3]);
         }
 
         for (int i = 0; i < FRAME_LETTERS_COUNT; i++)
